@@ -1,0 +1,91 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Core.Attributes;
+using Core.Enums;
+using Core.Forms;
+
+namespace Core.UI.FilterSystem.Forms
+{
+    /// <summary>
+    /// Matomų stulpelių parinkimo formos preparerio klasė
+    /// </summary>
+    public class ColumnViewFormPreparer : ColumnViewForm, IFormPreparer
+    {
+        #region KLASĖS KINTAMIEJI
+
+        /// <summary>
+        /// ANTDETALIOJI FORMAI PASIRUOŠIMO KLASĖ, OBJEKTO TIPAS
+        /// </summary>
+        private Type m_bussinesObjectType = null;
+
+        #endregion
+
+        #region KLASĖS PROPERČIAI
+        /// <summary>
+        /// FORMOS
+        /// </summary>
+        public System.Windows.Forms.Form Form { get { return this; } }
+        #endregion
+
+        #region KLASĖS KONSTRUKTORIUS
+
+        /// <summary>
+        /// Formos pasiruošimo metodų konstruktorius
+        /// </summary>
+        public ColumnViewFormPreparer(Type bussinesObjectType)
+        {
+            m_bussinesObjectType = bussinesObjectType;
+        }
+
+        #endregion
+
+        #region KLASĖS METODAI
+        
+        /// <summary>
+        /// Formos pasiruošimo metodas
+        /// </summary>
+        public void PrepareForm()
+        {
+            this.SetEvents();
+            this.LoadObjectCaptions();
+            this.ShowDialog();
+        }
+
+        /// <summary>
+        /// Užkrauti grido stulpelius
+        /// </summary>
+        private void LoadObjectCaptions()
+        {
+            PropertyInfo[] properties = m_bussinesObjectType.GetProperties();
+            List<PropertyCaption> captions = new List<PropertyCaption>();
+            foreach (PropertyInfo CurrentProperty in properties)
+            {
+                object[] attrs = CurrentProperty.GetCustomAttributes(typeof(PropertyCaption), true);
+                if (attrs.Length == 0)
+                    continue;
+
+                PropertyCaption attribute = (PropertyCaption)attrs[0];
+                captions.Add(attribute);
+            }
+            captions = captions.OrderBy(M => M.Caption).ToList<PropertyCaption>();
+
+            foreach (PropertyCaption caption in captions)
+            {
+                if (!caption.Visible)
+                    continue;
+                MComboBox.Items.Add(caption);
+            }
+        }
+
+        /// <summary>
+        /// Nustatyti formos valdiklius
+        /// </summary>
+        public void SetEvents()
+        {   
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,214 @@
+using System;
+using System.Windows.Forms;
+using System.Net;
+using System.IO;
+using System.Text.RegularExpressions;
+using System.Diagnostics;
+using Core.Config;
+using log4net;
+using Core.Forms;
+
+namespace Core
+{
+    /// <summary>
+    /// Atnajinimų skaičiavimo klasė
+    /// </summary>
+    public class UpdateProject
+    {
+        /// <summary>
+        /// FTP failo versijos kintamasis
+        /// </summary>
+        private int m_ftpVersion = 0;
+        /// <summary>
+        /// Dabartinės versijos kintamasis
+        /// </summary>
+        private int m_curentVersion = 0;
+        /// <summary>
+        /// Anglų kalbos kintamasis
+        /// </summary>
+        private bool m_english = false;
+        /// <summary>
+        /// Proceso vardo kintamasis
+        /// </summary>
+        private string m_processName = string.Empty;
+        /// <summary>
+        /// Žurnalo kintamasis
+        /// </summary>
+        private ILog m_log = LogManager.GetLogger(typeof(UpdateProject));
+
+        /// <summary>
+        /// Atnaujinimų konstruktorius
+        /// </summary>
+        /// <param name="currentVersion">Dabartės integruoto kodo versija</param>
+
+        public UpdateProject(int currentVersion)
+        {
+            using (WaitingForm2 waitingForm = new WaitingForm2("Atsiunčiamas atnaujinimas"))
+            {
+                m_curentVersion = currentVersion;
+                this.GetVersionFileFromFtp();
+            }
+        }
+
+        /// <summary>
+        /// Atnaujinimų konstruktorius
+        /// </summary>
+        /// <param name="currentVersion">Dabartės integruoto kodo versija string</param>
+        public UpdateProject(string currentVersion)
+        {
+            using (WaitingForm2 waitingForm = new WaitingForm2("Atsiunčiamas atnaujinimas"))
+            {
+                if (string.IsNullOrEmpty(currentVersion))
+                    return;
+                string[] tmpArray = currentVersion.Split('.');
+                if (tmpArray.Length != 4)
+                    return;
+
+                int version;
+                try
+                {
+                    version = int.Parse(string.Format("{0}{1}{2}{3}", tmpArray[0], tmpArray[1], tmpArray[2], tmpArray[3]));
+                    m_curentVersion = version;
+                    this.GetVersionFileFromFtp();
+                }
+                catch (Exception ex)
+                {
+                    throw new Exception(ex.ToString());
+                }
+            }
+        }
+
+        /// <summary>
+        /// Atnaujinimų konstruktorius
+        /// </summary>
+        /// <param name="currentVersion">Dabartės integruoto kodo versija string</param>
+        /// <param name="english">Anglų kalbos kintamasis</param>
+        /// <param name="processName">Procesų vardų kintamasis</param>
+        public UpdateProject(string currentVersion, bool english, string processName)
+        {
+            m_english = english;
+            m_processName = processName;
+            if (string.IsNullOrEmpty(currentVersion))
+                return;
+
+            string[] tmpArray = currentVersion.Split('.');
+            if (tmpArray.Length != 4)
+                return;
+
+            int version;
+            try
+            {
+                version = int.Parse(string.Format("{0}{1}{2}{3}", tmpArray[0], tmpArray[1], tmpArray[2], tmpArray[3]));
+                m_curentVersion = version;
+                this.GetVersionFileFromFtp();
+            }
+            catch (Exception ex)
+            {
+                m_log.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// Atsisiųsti versijos failą iš FTP ir palyginti versijas
+        /// </summary>
+        private void GetVersionFileFromFtp()
+        {
+            try
+            {
+                WebRequest wRq = WebRequest.Create(ConfigObj.FtpVersionFileHost);
+                wRq.Method = "GET";
+                if (!string.IsNullOrEmpty(ConfigObj.FtpUser) && !string.IsNullOrEmpty(ConfigObj.FtpPass))
+                    wRq.Credentials = new NetworkCredential(ConfigObj.FtpUser, ConfigObj.FtpPass);
+                WebResponse wRs = wRq.GetResponse();
+                Stream data = wRs.GetResponseStream();
+                StreamReader sr = new StreamReader(data);
+                string version = sr.ReadToEnd();
+                if (!string.IsNullOrEmpty(version))
+                    this.ParseVersionToInt(version);
+                sr.Close();
+                wRs.Close();
+            }
+            catch (Exception ex)
+            {
+                m_log.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// Konvertuoti versiją į intą ir palyginti su dabartine
+        /// </summary>
+        /// <param name="version">versija integruoto kodo</param>
+        private void ParseVersionToInt(string version)
+        {
+            if (string.IsNullOrEmpty(version))
+                return;
+            string[] tmpArray = Regex.Split(version, "\r\n");
+            string[] tmpArray2 = tmpArray[0].Split('.');
+            try
+            {
+                int version2 = int.Parse(string.Format("{0}{1}{2}{3}", tmpArray2[0], tmpArray2[1], tmpArray2[2], tmpArray2[3]));
+                m_ftpVersion = version2;
+                this.CompareVersions();
+
+            }
+            catch (Exception ex)
+            {
+                m_log.Error(ex);
+            }
+        }
+
+        /// <summary>
+        /// Palyginti versijas - jei ftp versija didesnė tada daryti ką reikia
+        /// Atnaujinti - paliotoji versija didesnė
+        /// Neatnajinti - jei dabartinė didesnė
+        /// </summary>
+        private void CompareVersions()
+        {
+            if (m_ftpVersion > m_curentVersion)
+            {
+                string msg = "Rasta atnajinimų. Ar norite atnaujinti dabar?";
+                string caption = "Klausimas";
+                if (m_english)
+                {
+                    msg = "Found update. Do you want install now?";
+                    caption = "Question";
+                }
+
+                if (MessageBox.Show(msg, caption, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                {
+                    using (WaitingForm2 waitingForm = new WaitingForm2("Downloading update...", "Please wait..."))
+                    {
+                        try
+                        {
+                            WebClient wc = new WebClient();
+                            if (!string.IsNullOrEmpty(ConfigObj.FtpUser) && !string.IsNullOrEmpty(ConfigObj.FtpPass))
+                                wc.Credentials = new NetworkCredential(ConfigObj.FtpUser, ConfigObj.FtpPass);
+                            wc.DownloadFile(ConfigObj.FtpInstallFileHost, ConfigObj.FtpInstallFileName);
+                            this.RunUpdate();
+                        }
+                        catch (Exception ex)
+                        {
+                            m_log.Error(ex);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Pradėti atnaujinti
+        /// </summary>
+        private void RunUpdate()
+        {
+            Process processinstall = new Process();
+            processinstall.StartInfo.FileName = ConfigObj.FtpInstallFileName;
+            processinstall.Start();
+            Process[] processes = Process.GetProcessesByName(m_processName);
+            foreach (Process proc in processes)
+            {
+                proc.Kill();
+            }
+
+        }
+    }
+}
