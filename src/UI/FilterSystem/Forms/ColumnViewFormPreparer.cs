@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Core.Attributes;
-using Core.Enums;
 using Core.Forms;
 
 namespace Core.UI.FilterSystem.Forms

@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+
+namespace Core.Forms
+{
+    /// <summary>
+    /// Constructing one shows the text in a error message box.
+    /// </summary>
+    public class ErrorBox
+    {
+        public ErrorBox(string text)
+        {
+            MessageBox.Show(text, "Klaida", MessageBoxButtons.OK, MessageBoxIcon.Error);
+        }
+    }
+}

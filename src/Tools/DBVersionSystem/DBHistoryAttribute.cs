@@ -1,0 +1,11 @@
+using System;
+
+namespace Core.Tools.DBVersionSystem
+{
+    /// <summary>
+    /// Описание обновления
+    /// </summary>
+    public class DBHistoryAttribute : Attribute
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Core.Tools.DBVersionSystem
+{
+    /// <summary>
+    /// Атрибут обновления
+    /// </summary>
+    public class DBVersionAttribute : Attribute
+    {
+    }
+}
