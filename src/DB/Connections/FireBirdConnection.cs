@@ -57,9 +57,9 @@ namespace Core.DB.Connections
 
         public void Commit()
         {
-            // The transaction is not restarted after commit, so later commands on this instance
-            // still use the finished transaction.
+            // A new transaction starts after the commit, so later commands and Dispose use it.
             m_transaction.Commit();
+            m_transaction = m_connection.BeginTransaction();
         }
 
         public void Dispose()
