@@ -25,8 +25,7 @@ namespace Core.UI.Grid
         /// </summary>
         private static Dictionary<Type, List<PropertyCaption>> m_cachedPropertyCaptions = new Dictionary<Type, List<PropertyCaption>>();
         /// <summary>
-        /// Captions passed in by the caller replace attribute scanning, but only while no cached
-        /// caption list exists yet for T.
+        /// Captions passed in by the caller replace attribute scanning for T.
         /// </summary>
         private static Dictionary<Type, List<PropertyCaption>> m_paramPropertyCaptions = new Dictionary<Type, List<PropertyCaption>>();
         private static Dictionary<Type, List<PropertyInfo>> m_cachedPropertyInfos = new Dictionary<Type, List<PropertyInfo>>();
@@ -92,8 +91,8 @@ namespace Core.UI.Grid
             }
         }
         /// <summary>
-        /// Scans attributes only on the first call for T; later calls return the cached list, so
-        /// captions passed later to AddToGrid have no effect.
+        /// Builds the list on the first call for T, and again after captions were passed to
+        /// AddToGrid; other calls return the cached list.
         /// </summary>
         private static List<PropertyCaption> GetPropertyCaptions()
         {
@@ -207,6 +206,7 @@ namespace Core.UI.Grid
             // so its items are sorted and shared from then on.
             m_paramPropertyCaptions.Remove(typeof(T));
             m_paramPropertyCaptions.Add(typeof(T), propertyCaptions);
+            m_cachedPropertyCaptions.Remove(typeof(T));
 
             AddToGrid(grid, objects);
         }
@@ -284,8 +284,9 @@ namespace Core.UI.Grid
                         maxNumber = (int)size.Width;
                 }
 
+                // A width under MinimumWidth gives MinimumWidth (Mono throws instead of taking it).
                 if (maxNumber <= 400)
-                    grid.Columns[i].Width = maxNumber;
+                    grid.Columns[i].Width = Math.Max(maxNumber, grid.Columns[i].MinimumWidth);
                 else grid.Columns[i].Width = 400;
 
                 // Saved widths apply only when their count matches the current column count;
