@@ -150,7 +150,8 @@ namespace Core.UI.Forms
             foreach (string gridName in gridNames)
             {
                 string[] result = ini.EnumSection(gridName);
-                Array.Sort(result);
+                // Keys are column numbers: sorted as numbers, so "10" comes after "9".
+                Array.Sort(result, (x, y) => Convert.ToInt32(x).CompareTo(Convert.ToInt32(y)));
 
                 List<int> columns = new List<int>();
                 foreach (string r in result)

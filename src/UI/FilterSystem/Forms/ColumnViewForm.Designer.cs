@@ -145,10 +145,10 @@ namespace Core.UI.FilterSystem.Forms
 
         #endregion
 
-        private UI.Controls.Buttons.CoreDownButton coreDownButton1;
-        private UI.Controls.Buttons.CoreUpButton coreUpButton1;
-        private UI.Controls.Buttons.CoreMinusButton coreMinusButton1;
-        private UI.Controls.Buttons.CoreAddButton coreAddButton1;
+        protected UI.Controls.Buttons.CoreDownButton coreDownButton1;
+        protected UI.Controls.Buttons.CoreUpButton coreUpButton1;
+        protected UI.Controls.Buttons.CoreMinusButton coreMinusButton1;
+        protected UI.Controls.Buttons.CoreAddButton coreAddButton1;
         private System.Windows.Forms.DataGridViewTextBoxColumn Column1;
         public System.Windows.Forms.DataGridView MGrid;
         public System.Windows.Forms.ComboBox MComboBox;

@@ -83,6 +83,24 @@ namespace Core.UI.FilterSystem.Forms
         /// </summary>
         public void SetEvents()
         {   
+            coreAddButton1.Click += delegate { if (MComboBox.SelectedItem != null) MGrid.Rows.Add(MComboBox.Text); };
+            coreMinusButton1.Click += delegate { if (MGrid.CurrentRow != null) MGrid.Rows.Remove(MGrid.CurrentRow); };
+            coreUpButton1.Click += delegate { this.MoveCurrentRow(-1); };
+            coreDownButton1.Click += delegate { this.MoveCurrentRow(1); };
+        }
+
+        /// <summary>
+        /// Perkelti pažymėtą grido eilutę per nurodytą žingsnį
+        /// </summary>
+        private void MoveCurrentRow(int step)
+        {
+            System.Windows.Forms.DataGridViewRow row = MGrid.CurrentRow;
+            if (row == null || row.Index + step < 0 || row.Index + step >= MGrid.Rows.Count)
+                return;
+            int index = row.Index + step;
+            MGrid.Rows.Remove(row);
+            MGrid.Rows.Insert(index, row);
+            MGrid.CurrentCell = row.Cells[0];
         }
 
         #endregion
