@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace Core.Forms
 {
     /// <summary>
-    /// Constructing one shows the text in a error message box.
+    /// Constructing one shows the text in an error message box.
     /// </summary>
     public class ErrorBox
     {

@@ -32,10 +32,11 @@ namespace Core.Tools
             foreach (string rawLine in File.ReadAllLines(path))
             {
                 string line = rawLine.Trim();
+                int equals = line.IndexOf('=');
                 if (line.StartsWith("[") && line.EndsWith("]"))
                     section = line.Substring(1, line.Length - 2).Trim();
-                else if (line.Length > 0 && line[0] != ';' && line[0] != '#' && line.IndexOf('=') > 0)
-                    AddSetting(section, line.Substring(0, line.IndexOf('=')).Trim(), line.Substring(line.IndexOf('=') + 1).Trim());
+                else if (equals > 0 && line[0] != ';' && line[0] != '#')
+                    AddSetting(section, line.Substring(0, equals).Trim(), line.Substring(equals + 1).Trim());
             }
         }
 
