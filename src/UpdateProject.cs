@@ -116,7 +116,6 @@ namespace Core
             try
             {
                 WebRequest wRq = WebRequest.Create(ConfigObj.FtpVersionFileHost);
-                wRq.Method = "GET";
                 if (!string.IsNullOrEmpty(ConfigObj.FtpUser) && !string.IsNullOrEmpty(ConfigObj.FtpPass))
                     wRq.Credentials = new NetworkCredential(ConfigObj.FtpUser, ConfigObj.FtpPass);
                 WebResponse wRs = wRq.GetResponse();

@@ -16,13 +16,14 @@ namespace Core.Tests
         public static readonly string ProgramDir = new PathCutHelper().GetExecutablePath();
 
         public static string Xml(string dbType, string host, string user = "", string pass = "", string dbName = "",
-            string lineCount = "1000", string versionFile = "", string installFile = "", string installName = "")
+            string lineCount = "1000", string versionFile = "", string installFile = "", string installName = "",
+            string ftpUser = "", string ftpPass = "")
         {
             return "<core><LogConfig><DirName>logs</DirName><FileName>core.log</FileName><LineCount>" + lineCount + "</LineCount></LogConfig>"
                 + "<DBConfig><Host>" + host + "</Host><User>" + user + "</User><Pass>" + pass + "</Pass><DBName>" + dbName
                 + "</DBName><Unicode>UTF8</Unicode><DbType>" + dbType + "</DbType></DBConfig>"
                 + "<UpdateProject><FtpInstallHost>" + installFile + "</FtpInstallHost><FtpVersionFileHost>" + versionFile
-                + "</FtpVersionFileHost><FtpPass></FtpPass><FtpUser></FtpUser><InstallFileName>" + installName + "</InstallFileName></UpdateProject></core>";
+                + "</FtpVersionFileHost><FtpPass>" + ftpPass + "</FtpPass><FtpUser>" + ftpUser + "</FtpUser><InstallFileName>" + installName + "</InstallFileName></UpdateProject></core>";
         }
 
         /// <summary>

@@ -11,16 +11,19 @@ using Xunit;
 namespace Core.Tests
 {
     /// <summary>
-    /// The update addresses are file:// addresses, which WebRequest reads through the same code as
-    /// ftp://.
+    /// The update files are read over ftp:// from the FTP server that .ci/test starts: it serves
+    /// FtpRoot on 127.0.0.1:2121 to user core_test, password core_test.
     /// </summary>
     public class UpdateProjectTests : IDisposable
     {
-        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "core-update-" + Guid.NewGuid().ToString("N"));
+        private const string FtpRoot = "/tmp/core_test_ftp";
+        private readonly string m_name = "core-update-" + Guid.NewGuid().ToString("N");
+        private readonly string m_dir;
         private readonly string m_installer;
 
         public UpdateProjectTests()
         {
+            m_dir = Path.Combine(FtpRoot, m_name);
             Directory.CreateDirectory(m_dir);
             m_installer = Path.Combine(m_dir, "setup.exe");
         }
@@ -35,8 +38,9 @@ namespace Core.Tests
             string versionFile = Path.Combine(m_dir, "version.txt");
             if (versionFileContent != null)
                 File.WriteAllText(versionFile, versionFileContent);
-            TestSettings.Load(TestSettings.Xml("SQLite", "core.db", versionFile: new Uri(versionFile).AbsoluteUri,
-                installFile: new Uri(Path.Combine(m_dir, "published.exe")).AbsoluteUri, installName: m_installer));
+            string address = "ftp://127.0.0.1:2121/" + m_name + "/";
+            TestSettings.Load(TestSettings.Xml("SQLite", "core.db", versionFile: address + "version.txt",
+                installFile: address + "published.exe", installName: m_installer, ftpUser: "core_test", ftpPass: "core_test"));
         }
 
         /// <summary>
