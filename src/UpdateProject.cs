@@ -24,6 +24,14 @@ namespace Core
         /// </summary>
         private int m_curentVersion = 0;
         /// <summary>
+        /// FTP failo versija dalimis
+        /// </summary>
+        private Version m_ftpVersionParts = null;
+        /// <summary>
+        /// Dabartinė versija dalimis, kai ji duota tekstu; kai null, lyginami skaičiai
+        /// </summary>
+        private Version m_curentVersionParts = null;
+        /// <summary>
         /// Anglų kalbos kintamasis
         /// </summary>
         private bool m_english = false;
@@ -64,11 +72,9 @@ namespace Core
                 if (tmpArray.Length != 4)
                     return;
 
-                int version;
                 try
                 {
-                    version = int.Parse(string.Format("{0}{1}{2}{3}", tmpArray[0], tmpArray[1], tmpArray[2], tmpArray[3]));
-                    m_curentVersion = version;
+                    m_curentVersionParts = new Version(currentVersion);
                     this.GetVersionFileFromFtp();
                 }
                 catch (Exception ex)
@@ -95,11 +101,9 @@ namespace Core
             if (tmpArray.Length != 4)
                 return;
 
-            int version;
             try
             {
-                version = int.Parse(string.Format("{0}{1}{2}{3}", tmpArray[0], tmpArray[1], tmpArray[2], tmpArray[3]));
-                m_curentVersion = version;
+                m_curentVersionParts = new Version(currentVersion);
                 this.GetVersionFileFromFtp();
             }
             catch (Exception ex)
@@ -118,14 +122,13 @@ namespace Core
                 WebRequest wRq = WebRequest.Create(ConfigObj.FtpVersionFileHost);
                 if (!string.IsNullOrEmpty(ConfigObj.FtpUser) && !string.IsNullOrEmpty(ConfigObj.FtpPass))
                     wRq.Credentials = new NetworkCredential(ConfigObj.FtpUser, ConfigObj.FtpPass);
-                WebResponse wRs = wRq.GetResponse();
-                Stream data = wRs.GetResponseStream();
-                StreamReader sr = new StreamReader(data);
-                string version = sr.ReadToEnd();
-                if (!string.IsNullOrEmpty(version))
-                    this.ParseVersionToInt(version);
-                sr.Close();
-                wRs.Close();
+                using (WebResponse wRs = wRq.GetResponse())
+                using (StreamReader sr = new StreamReader(wRs.GetResponseStream()))
+                {
+                    string version = sr.ReadToEnd();
+                    if (!string.IsNullOrEmpty(version))
+                        this.ParseVersionToInt(version);
+                }
             }
             catch (Exception ex)
             {
@@ -134,7 +137,7 @@ namespace Core
         }
 
         /// <summary>
-        /// Konvertuoti versiją į intą ir palyginti su dabartine
+        /// Konvertuoti versiją į skaičius ir palyginti su dabartine
         /// </summary>
         /// <param name="version">versija integruoto kodo</param>
         private void ParseVersionToInt(string version)
@@ -145,8 +148,14 @@ namespace Core
             string[] tmpArray2 = tmpArray[0].Split('.');
             try
             {
-                int version2 = int.Parse(string.Format("{0}{1}{2}{3}", tmpArray2[0], tmpArray2[1], tmpArray2[2], tmpArray2[3]));
-                m_ftpVersion = version2;
+                // Versijos lyginamos dalimis (1.1.0.0 naujesnė už 1.0.10.0); sujungtas skaičius lieka
+                // tik dabartinei versijai, duotai skaičiumi.
+                m_ftpVersionParts = new Version(int.Parse(tmpArray2[0]), int.Parse(tmpArray2[1]), int.Parse(tmpArray2[2]), int.Parse(tmpArray2[3]));
+                if (m_curentVersionParts == null)
+                {
+                    int version2 = int.Parse(string.Format("{0}{1}{2}{3}", tmpArray2[0], tmpArray2[1], tmpArray2[2], tmpArray2[3]));
+                    m_ftpVersion = version2;
+                }
                 this.CompareVersions();
 
             }
@@ -163,7 +172,7 @@ namespace Core
         /// </summary>
         private void CompareVersions()
         {
-            if (m_ftpVersion > m_curentVersion)
+            if (m_curentVersionParts != null ? m_ftpVersionParts > m_curentVersionParts : m_ftpVersion > m_curentVersion)
             {
                 string msg = "Rasta atnajinimų. Ar norite atnaujinti dabar?";
                 string caption = "Klausimas";

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.IO;
 using Core.DB;
 using Core.DB.Connections;
@@ -79,6 +81,45 @@ namespace Core.Tests
             }
 
             Assert.Equal(new[] { "first", "second" }, ReadNames("ITEMS"));
+        }
+
+        /// <summary>
+        /// Runs the action while another connection reads, so that a commit is refused as locked.
+        /// </summary>
+        private static void WhileAnotherConnectionReads(Action action)
+        {
+            using (IConnection other = new ConnectionCollector().GetConnection())
+            using (IDataReader reading = other.ExecuteReader("SELECT NAME FROM ITEMS"))
+            {
+                reading.Read();
+                action();
+            }
+        }
+
+        [Fact]
+        public void SQLiteCommitRefusedByALockThrowsAndDisposeReleasesTheConnection()
+        {
+            string file = Path.GetTempFileName();
+            TestSettings.Load(TestSettings.Xml("SQLite", file));
+            using (IConnection connection = new ConnectionCollector().GetConnection())
+            {
+                connection.ExecuteQuery("CREATE TABLE ITEMS (ID INTEGER, NAME VARCHAR(20))");
+                connection.ExecuteQuery("INSERT INTO ITEMS VALUES (1, 'first')");
+            }
+
+            IConnection writer = new ConnectionCollector().GetConnection();
+            writer.ExecuteQuery("INSERT INTO ITEMS VALUES (2, 'second')");
+            WhileAnotherConnectionReads(() => Assert.ThrowsAny<DbException>(() => writer.Commit()));
+            writer.Dispose();
+
+            IConnection lost = new ConnectionCollector().GetConnection();
+            lost.ExecuteQuery("INSERT INTO ITEMS VALUES (3, 'third')");
+            WhileAnotherConnectionReads(() => Assert.ThrowsAny<DbException>(() => lost.Dispose()));
+            using (IConnection connection = new ConnectionCollector().GetConnection())
+                connection.ExecuteQuery("INSERT INTO ITEMS VALUES (4, 'fourth')");
+
+            Assert.Equal(new[] { "first", "second", "fourth" }, ReadNames("ITEMS"));
+            File.Delete(file);
         }
 
         [Fact]

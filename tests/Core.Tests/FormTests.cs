@@ -114,6 +114,35 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void SavedWidthsForFewerColumnsLeaveTheAddedColumnsAsTheyAre()
+        {
+            string file = Path.Combine(SettingsDir, "ColumnAddedTest.ini");
+            File.Delete(file);
+            LayoutForm first = new LayoutForm("ColumnAddedTest");
+            first.Shown += delegate
+            {
+                first.Grid.Columns[0].Width = 150;
+                first.TabGrid.Columns[0].Width = 123;
+                first.Close();
+            };
+            first.ShowDialog();
+
+            LayoutForm second = new LayoutForm("ColumnAddedTest");
+            second.Grid.Columns.Add("Added", "Added");
+            second.TabGrid.Columns.Add("Added", "Added");
+            int[] widths = null;
+            second.Shown += delegate
+            {
+                widths = new[] { second.Grid.Columns[0].Width, second.Grid.Columns[11].Width, second.TabGrid.Columns[0].Width, second.TabGrid.Columns[1].Width };
+                second.Close();
+            };
+            second.ShowDialog();
+            File.Delete(file);
+
+            Assert.Equal(new[] { 150, 100, 123, 100 }, widths);
+        }
+
+        [Fact]
         public void FormWithoutCodeSavesNothing()
         {
             int before = SavedFiles();

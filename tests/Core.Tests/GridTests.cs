@@ -42,6 +42,23 @@ namespace Core.Tests
             public string City { get; set; }
         }
 
+        /// <summary>
+        /// Its last caption in sort order is hidden.
+        /// </summary>
+        public class Order : ICoreObject
+        {
+            public int Id { get; set; }
+
+            [PropertyCaption("Number", 1)]
+            public string Number { get; set; }
+
+            [PropertyCaption("Customer", 2)]
+            public string Customer { get; set; }
+
+            [PropertyCaption("Note", 3, false)]
+            public string Note { get; set; }
+        }
+
         private static List<Product> Products()
         {
             return new List<Product>
@@ -118,6 +135,17 @@ namespace Core.Tests
         }
 
         [Fact]
+        public void HiddenLastColumnDoesNotTakeTheCurrentCell()
+        {
+            DataGridView grid = ShownGrid();
+
+            CoreGridController<Order>.AddToGrid(grid, new List<Order> { new Order { Number = "1", Customer = "Ann", Note = "a" } });
+
+            Assert.Equal(1, grid.CurrentCell.ColumnIndex);
+            grid.FindForm().Close();
+        }
+
+        [Fact]
         public void GivenCaptionsReplaceTheAttributes()
         {
             DataGridView grid = ShownGrid();
@@ -127,11 +155,12 @@ namespace Core.Tests
             CoreGridController<Customer>.AddToGrid(grid, customers, new List<PropertyCaption>
             {
                 new PropertyCaption("Miestas", 1) { PropertyName = "City" },
-                new PropertyCaption("Vardas", 2) { PropertyName = "Name" },
+                new PropertyCaption("Telefonas", 2) { PropertyName = "Phone" },
+                new PropertyCaption("Vardas", 3) { PropertyName = "Name" },
             });
 
-            Assert.Equal(new[] { "Miestas", "Vardas" }, Headers(grid));
-            Assert.Equal("Vilnius", grid.Rows[0].Cells[0].Value);
+            Assert.Equal(new[] { "Miestas", "Telefonas", "Vardas" }, Headers(grid));
+            Assert.Equal(new object[] { "Vilnius", null, "Ann" }, grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value).ToArray());
             grid.FindForm().Close();
         }
 

@@ -82,6 +82,16 @@ namespace Core.Tests
             Assert.False(File.Exists(m_installer));
         }
 
+        [Fact]
+        public void NewerVersionWithShorterPartsIsOffered()
+        {
+            LoadSettings("1.1.0.0");
+
+            string[] asked = AnsweringYes(() => new UpdateProject("1.0.10.0", true, "coreupdatetest"));
+
+            Assert.Equal(new[] { "Question" }, asked);
+        }
+
         [Theory]
         [InlineData("1.2.4")]
         [InlineData(null)]

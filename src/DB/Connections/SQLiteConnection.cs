@@ -77,8 +77,8 @@ namespace Core.DB.Connections
         }
 
         /// <summary>
-        /// A failed commit, or a commit with no open transaction, is ignored silently; the fields
-        /// are cleared only after a successful commit.
+        /// A commit with no open transaction is ignored silently; a failed commit throws and keeps
+        /// the transaction open. The fields are cleared only after a successful commit.
         /// </summary>
         public void Commit()
         {
@@ -92,16 +92,26 @@ namespace Core.DB.Connections
             }
             catch
             {
-                ;
+                if (m_transaction != null)
+                    throw;
             }
         }
 
         public void Dispose()
         {
-            // Commits pending writes before closing.
-            Commit();
-            m_sqlCon.Close();
-            m_sqlCon.Dispose();
+            // Commits pending writes before closing; the connection closes even when the commit
+            // fails, and the failure is thrown.
+            try
+            {
+                Commit();
+            }
+            finally
+            {
+                if (m_sqlCommand != null)
+                    m_sqlCommand.Dispose();
+                m_sqlCon.Close();
+                m_sqlCon.Dispose();
+            }
         }
 
         #endregion

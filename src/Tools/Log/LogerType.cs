@@ -10,6 +10,6 @@ namespace Core.Tools.Log
         /// </summary>
         public const string Info = "INFO";
         public const string Error = "ERROR";
-        public const string Fatal = "FATAl";
+        public const string Fatal = "FATAL";
     }
 }

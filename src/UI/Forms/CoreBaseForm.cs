@@ -115,7 +115,7 @@ namespace Core.UI.Forms
 
                         if (widths != null)
                         {
-                            for (var i = 0; i < grid.Columns.Count; i++)
+                            for (var i = 0; i < grid.Columns.Count && i < widths.Count; i++)
                             {
                                 grid.Columns[i].Width = widths[i];
                             }
@@ -142,7 +142,7 @@ namespace Core.UI.Forms
 
                                         if (widths != null)
                                         {
-                                            for (var i = 0; i < grid.Columns.Count; i++)
+                                            for (var i = 0; i < grid.Columns.Count && i < widths.Count; i++)
                                             {
                                                 grid.Columns[i].Width = widths[i];
                                             }

@@ -72,7 +72,7 @@ namespace Core.UI.Grid
             {
                 Type type = null;
                 // A caption whose PropertyName is not a property of T leaves type null, which
-                // gives a text column.
+                // gives a text column with empty cells.
                 cachedProperties.TryGetValue(p.PropertyName, out type);
                 DataGridViewColumn column = new DataGridViewTextBoxColumn();
                 if (type == typeof(Boolean))
@@ -140,15 +140,18 @@ namespace Core.UI.Grid
 
                 List<PropertyInfo> propertyInfos = new List<PropertyInfo>();
                 // Property infos are built in caption order, so the value in each cell lines up
-                // with its column header.
+                // with its column header; a caption that names no property of T gets null.
                 foreach (PropertyCaption p in propertiesCaption)
                 {
+                    int found = propertyInfos.Count;
                     foreach (var property in properties)
                     {
                         PropertyInfo info = property as PropertyInfo;
                         if (info.Name.Equals(p.PropertyName))
                             propertyInfos.Add(info);
                     }
+                    if (propertyInfos.Count == found)
+                        propertyInfos.Add(null);
                 }
 
                 // Remove before Add because Dictionary.Add throws on a key that is already
@@ -234,7 +237,7 @@ namespace Core.UI.Grid
                 List<object> list = new List<object>();
                 foreach (PropertyInfo p in properties)
                 {
-                    list.Add(p.GetValue(value, null));
+                    list.Add(p != null ? p.GetValue(value, null) : null);
                 }
                 object[] objects = list.ToArray();
                 columnsCount = objects.Length;
@@ -252,8 +255,12 @@ namespace Core.UI.Grid
                 }
                 rowsCount++;
             }
-            if (grid.Rows.Count > current && columnsCount != 0)
-                grid.CurrentCell = grid.Rows[current].Cells[columnsCount - 1];
+            // The current cell goes to the last visible column: a hidden cell cannot be current.
+            int lastVisible = columnsCount - 1;
+            while (lastVisible >= 0 && !grid.Columns[lastVisible].Visible)
+                lastVisible--;
+            if (grid.Rows.Count > current && lastVisible >= 0)
+                grid.CurrentCell = grid.Rows[current].Cells[lastVisible];
         }
 
         /// <summary>
