@@ -140,7 +140,6 @@ namespace Core
 
 
             XmlNodeList nodes;
-            XmlNode tmpNode;
 
            /*
             * Do loadu informacji o LOGACH
@@ -148,14 +147,13 @@ namespace Core
             nodes = xmlDoc.SelectNodes("/core/LogConfig");
             foreach (XmlNode node in nodes)
             {
-                tmpNode = (XmlNode)node;
-                Config.ConfigObj.LogFileDirectory = tmpNode["DirName"].InnerText;
-                Config.ConfigObj.LogFileName = tmpNode["FileName"].InnerText;
+                Config.ConfigObj.LogFileDirectory = node["DirName"].InnerText;
+                Config.ConfigObj.LogFileName = node["FileName"].InnerText;
                 try
                 {
                     // LineCount must be an integer; a missing element or non-numeric text both end
                     // up here.
-                    Config.ConfigObj.LogFileLength = int.Parse(tmpNode["LineCount"].InnerText);
+                    Config.ConfigObj.LogFileLength = int.Parse(node["LineCount"].InnerText);
                 }catch(Exception ex)
                 {
                     throw new Exception("Wrong Lines number in CoreConfig.xml");
@@ -168,19 +166,18 @@ namespace Core
             nodes = xmlDoc.SelectNodes("/core/DBConfig");
             foreach (XmlNode node in nodes)
             {
-                tmpNode = (XmlNode)node;
                 try
                 {
-                    Config.ConfigObj.DbHost = tmpNode["Host"].InnerText;
-                    Config.ConfigObj.DbUser = tmpNode["User"].InnerText;
-                    Config.ConfigObj.DbPass = tmpNode["Pass"].InnerText;
-                    Config.ConfigObj.DbName = tmpNode["DBName"].InnerText;
+                    Config.ConfigObj.DbHost = node["Host"].InnerText;
+                    Config.ConfigObj.DbUser = node["User"].InnerText;
+                    Config.ConfigObj.DbPass = node["Pass"].InnerText;
+                    Config.ConfigObj.DbName = node["DBName"].InnerText;
                     // The Unicode element supplies the charset used by the Firebird connection
                     // string.
-                    Config.ConfigObj.DbUniqueCode = tmpNode["Unicode"].InnerText;
+                    Config.ConfigObj.DbUniqueCode = node["Unicode"].InnerText;
                     // DbType selects the connection class in ConnectionCollector and must match
                     // its strings exactly.
-                    Config.ConfigObj.DbType = tmpNode["DbType"].InnerText;
+                    Config.ConfigObj.DbType = node["DbType"].InnerText;
                 }
                 catch (Exception ex)
                 {
@@ -191,14 +188,13 @@ namespace Core
             nodes = xmlDoc.SelectNodes("/core/UpdateProject");
             foreach (XmlNode node in nodes)
             {
-                tmpNode = (XmlNode)node;
                 try
                 {
-                    Config.ConfigObj.FtpInstallFileHost = tmpNode["FtpInstallHost"].InnerText;
-                    Config.ConfigObj.FtpVersionFileHost = tmpNode["FtpVersionFileHost"].InnerText;
-                    Config.ConfigObj.FtpPass = tmpNode["FtpPass"].InnerText;
-                    Config.ConfigObj.FtpUser = tmpNode["FtpUser"].InnerText;
-                    Config.ConfigObj.FtpInstallFileName = tmpNode["InstallFileName"].InnerText;
+                    Config.ConfigObj.FtpInstallFileHost = node["FtpInstallHost"].InnerText;
+                    Config.ConfigObj.FtpVersionFileHost = node["FtpVersionFileHost"].InnerText;
+                    Config.ConfigObj.FtpPass = node["FtpPass"].InnerText;
+                    Config.ConfigObj.FtpUser = node["FtpUser"].InnerText;
+                    Config.ConfigObj.FtpInstallFileName = node["InstallFileName"].InnerText;
                 }
                 catch (Exception ex)
                 {
