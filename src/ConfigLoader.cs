@@ -22,7 +22,7 @@ namespace Core
         /// <summary>
         /// Relative fallback, resolved against the process working directory.
         /// </summary>
-        private readonly static string CLIENT_SETTINGS_PATH_1 = "ClientConfig.xml"; 
+        private readonly static string CLIENT_SETTINGS_RELATIVE_PATH = "ClientConfig.xml"; 
         private readonly static string VERSION_FILE_PATH = new PathCutHelper().GetExecutablePath() + "\\version.cvr";
 
         #endregion
@@ -44,13 +44,13 @@ namespace Core
             {
                 try
                 {
-                    xmlDoc.Load(CLIENT_SETTINGS_PATH_1);
+                    xmlDoc.Load(CLIENT_SETTINGS_RELATIVE_PATH);
                 }
                 catch(Exception ex)
                 {
                     // The original load error is dropped; the message names both paths that were
                     // tried.
-                    throw new Exception(String.Format("Not found {0} or {1}", CLIENT_SETTINGS_PATH, CLIENT_SETTINGS_PATH_1));
+                    throw new Exception(String.Format("Not found {0} or {1}", CLIENT_SETTINGS_PATH, CLIENT_SETTINGS_RELATIVE_PATH));
                 }
             }
             // Only the root element is selected, so at most one node; if several existed the last

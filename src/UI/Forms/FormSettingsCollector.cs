@@ -99,11 +99,11 @@ namespace Core.UI.Forms
             if (!Directory.Exists(executablePath + "\\" + FOLDER_NAME))
                 Directory.CreateDirectory(executablePath + "\\" + FOLDER_NAME);
 
-            string executableFullName = executablePath + "\\" + FOLDER_NAME + "\\" + formUniqueCode + ".ini";
-            File.Delete(executableFullName);
-            StreamWriter writer = new StreamWriter(executableFullName);
+            string settingsFilePath = executablePath + "\\" + FOLDER_NAME + "\\" + formUniqueCode + ".ini";
+            File.Delete(settingsFilePath);
+            StreamWriter writer = new StreamWriter(settingsFilePath);
             writer.Close();
-            IniParser ini = new IniParser(executableFullName);
+            IniParser ini = new IniParser(settingsFilePath);
             ini.AddSetting("SIZE", "HEIGHT", settings.SizeHeight.ToString());
             ini.AddSetting("SIZE", "WIDTH", settings.SizeWidth.ToString());
             ini.AddSetting("LOCATION", "X", settings.LocationX.ToString());
@@ -133,12 +133,12 @@ namespace Core.UI.Forms
                 return;
 
             string executablePath = new Tools.PathCutHelper().GetExecutablePath();
-            string executableFullName = executablePath + "\\" + FOLDER_NAME + "\\" + formUniqueCode + ".ini";
+            string settingsFilePath = executablePath + "\\" + FOLDER_NAME + "\\" + formUniqueCode + ".ini";
 
-            if (!File.Exists(executableFullName))
+            if (!File.Exists(settingsFilePath))
                 return;
 
-            IniParser ini = new IniParser(executableFullName);
+            IniParser ini = new IniParser(settingsFilePath);
 
             FormSettings settings = new FormSettings();
             settings.SizeHeight = Convert.ToInt32(ini.GetSetting("SIZE", "HEIGHT"));
