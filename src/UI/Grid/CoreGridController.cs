@@ -111,10 +111,8 @@ namespace Core.UI.Grid
 
                 Dictionary<String, Type> propertyNamesTypes = new Dictionary<String, Type>();
 
-                foreach (var property in properties)
+                foreach (PropertyInfo info in properties)
                 {
-                    PropertyInfo info = property as PropertyInfo;
-
                     if (!isParam)
                     {
                         object[] arrayCaption = info.GetCustomAttributes(true);
@@ -144,9 +142,8 @@ namespace Core.UI.Grid
                 foreach (PropertyCaption p in propertiesCaption)
                 {
                     int found = propertyInfos.Count;
-                    foreach (var property in properties)
+                    foreach (PropertyInfo info in properties)
                     {
-                        PropertyInfo info = property as PropertyInfo;
                         if (info.Name.Equals(p.PropertyName))
                             propertyInfos.Add(info);
                     }
