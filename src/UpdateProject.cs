@@ -68,8 +68,8 @@ namespace Core
             {
                 if (string.IsNullOrEmpty(currentVersion))
                     return;
-                string[] tmpArray = currentVersion.Split('.');
-                if (tmpArray.Length != 4)
+                string[] versionParts = currentVersion.Split('.');
+                if (versionParts.Length != 4)
                     return;
 
                 try
@@ -97,8 +97,8 @@ namespace Core
             if (string.IsNullOrEmpty(currentVersion))
                 return;
 
-            string[] tmpArray = currentVersion.Split('.');
-            if (tmpArray.Length != 4)
+            string[] versionParts = currentVersion.Split('.');
+            if (versionParts.Length != 4)
                 return;
 
             try
@@ -144,17 +144,16 @@ namespace Core
         {
             if (string.IsNullOrEmpty(version))
                 return;
-            string[] tmpArray = Regex.Split(version, "\r\n");
-            string[] tmpArray2 = tmpArray[0].Split('.');
+            string[] lines = Regex.Split(version, "\r\n");
+            string[] versionParts = lines[0].Split('.');
             try
             {
                 // Versijos lyginamos dalimis (1.1.0.0 naujesnė už 1.0.10.0); sujungtas skaičius lieka
                 // tik dabartinei versijai, duotai skaičiumi.
-                m_ftpVersionParts = new Version(int.Parse(tmpArray2[0]), int.Parse(tmpArray2[1]), int.Parse(tmpArray2[2]), int.Parse(tmpArray2[3]));
+                m_ftpVersionParts = new Version(int.Parse(versionParts[0]), int.Parse(versionParts[1]), int.Parse(versionParts[2]), int.Parse(versionParts[3]));
                 if (m_curentVersionParts == null)
                 {
-                    int version2 = int.Parse(string.Format("{0}{1}{2}{3}", tmpArray2[0], tmpArray2[1], tmpArray2[2], tmpArray2[3]));
-                    m_ftpVersion = version2;
+                    m_ftpVersion = int.Parse(string.Format("{0}{1}{2}{3}", versionParts[0], versionParts[1], versionParts[2], versionParts[3]));
                 }
                 this.CompareVersions();
 
