@@ -18,11 +18,11 @@ namespace Core.DB
         /// </summary>
         public IConnection GetConnection()
         {
-            if(Core.Config.ConfigObj.DbType.Equals("FireBird"))
+            if(Core.Config.ConfigObj.DbType.Equals(ConnectionsTypes.FIREBIRD))
                 return new FireBirdConnection();
-            else if (Core.Config.ConfigObj.DbType.Equals("SQLite"))
+            else if (Core.Config.ConfigObj.DbType.Equals(ConnectionsTypes.SQLITE))
                 return new SQLiteConnection();
-            else if (Core.Config.ConfigObj.DbType.Equals("MySQL"))
+            else if (Core.Config.ConfigObj.DbType.Equals(ConnectionsTypes.MYSQL))
                 return new MySQLConnection();
             else return null;
         }

@@ -29,7 +29,7 @@ namespace Core.DB.Connections
 
         public string DatabaseType
         {
-            get { return "FireBird"; }
+            get { return ConnectionsTypes.FIREBIRD; }
         }
 
         public IDataReader ExecuteReader(String query)

@@ -26,7 +26,7 @@ namespace Core.DB.Connections
 
         public string DatabaseType
         {
-            get { return "MySQL"; }
+            get { return ConnectionsTypes.MYSQL; }
         }
 
         public IDataReader ExecuteReader(String query)

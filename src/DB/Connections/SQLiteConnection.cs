@@ -28,7 +28,7 @@ namespace Core.DB.Connections
 
         public string DatabaseType
         {
-            get { return "SQLite"; }
+            get { return ConnectionsTypes.SQLITE; }
         }
 
         /// <summary>
